@@ -30,9 +30,9 @@ public partial class MainWindow : Window {
 
             if (e.TargetDropItem != null)
             {
-                // Drops onto an entry of the other tree are ignored, so copies only land in the
-                // tree the drag came from.
-                if (e.TargetDropItem.ParentTreeView != source)
+                // Drops onto an entry of the tree the drag came from are ignored, so copies only
+                // land in the other tree.
+                if (e.TargetDropItem.ParentTreeView == source)
                 {
                     return;
                 }
@@ -80,9 +80,9 @@ public partial class MainWindow : Window {
             else
             {
 
-                // Only the right tree accepts drops on empty space; a drop there from the left
-                // tree is refused before any confirmation is shown.
-                if (source == radTreeViewLeft)
+                // Only the right tree accepts drops on empty space; a drop there from the right
+                // tree itself is refused before any confirmation is shown.
+                if (source == radTreeViewRight)
                 {
                     return;
                 }
