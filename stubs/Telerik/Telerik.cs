@@ -62,11 +62,11 @@ namespace Telerik.Windows.Controls
 
         public bool Handled { get; set; }
 
-        public IEnumerable DraggedItems { get; private set; }
+        public IEnumerable DraggedItems { get; }
 
-        public RadTreeViewItem TargetDropItem { get; private set; }
+        public RadTreeViewItem TargetDropItem { get; }
 
-        public DropPosition DropPosition { get; private set; }
+        public DropPosition DropPosition { get; }
     }
 
     public class RadTreeView : System.Windows.Controls.TreeView
