@@ -40,6 +40,8 @@ public partial class MainWindow : Window {
                 var result = MessageBox.Show("Allow drop ?", "Confirmation", MessageBoxButton.YesNo);
                 if (result == MessageBoxResult.Yes)
                 {
+                    // Copies dropped After follow the target in the order DraggedItems yields them.
+                    int insertedAfter = 0;
                     // get dragged item
                     foreach (object item in e.DraggedItems)
                     {
@@ -53,10 +55,11 @@ public partial class MainWindow : Window {
                                 // directly in the tree's Items collection.
                                 if (e.TargetDropItem.ParentItem != null)
                                 {
-                                    (e.TargetDropItem.ParentItem).Items.Insert(e.TargetDropItem.Index + 1, dragedItemCopy);
+                                    (e.TargetDropItem.ParentItem).Items.Insert(e.TargetDropItem.Index + 1 + insertedAfter, dragedItemCopy);
                                 }
                                 else
-                                    e.TargetDropItem.ParentTreeView.Items.Insert(e.TargetDropItem.Index + 1, dragedItemCopy);
+                                    e.TargetDropItem.ParentTreeView.Items.Insert(e.TargetDropItem.Index + 1 + insertedAfter, dragedItemCopy);
+                                insertedAfter++;
                                 break;
                             case DropPosition.Before:
                                 if (e.TargetDropItem.ParentItem != null)
