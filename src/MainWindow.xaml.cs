@@ -55,7 +55,7 @@ public partial class MainWindow : Window {
                                 // directly in the tree's Items collection.
                                 if (e.TargetDropItem.ParentItem != null)
                                 {
-                                    (e.TargetDropItem.ParentItem).Items.Insert(e.TargetDropItem.Index + 1 + insertedAfter, dragedItemCopy);
+                                    e.TargetDropItem.ParentItem.Items.Insert(e.TargetDropItem.Index + 1 + insertedAfter, dragedItemCopy);
                                 }
                                 else
                                     e.TargetDropItem.ParentTreeView.Items.Insert(e.TargetDropItem.Index + 1 + insertedAfter, dragedItemCopy);
@@ -64,7 +64,7 @@ public partial class MainWindow : Window {
                             case DropPosition.Before:
                                 if (e.TargetDropItem.ParentItem != null)
                                 {
-                                    (e.TargetDropItem.ParentItem).Items.Insert(e.TargetDropItem.Index, dragedItemCopy);
+                                    e.TargetDropItem.ParentItem.Items.Insert(e.TargetDropItem.Index, dragedItemCopy);
                                 }
                                 else
                                     e.TargetDropItem.ParentTreeView.Items.Insert(e.TargetDropItem.Index, dragedItemCopy);
